@@ -1,0 +1,80 @@
+using UnityEngine;
+
+/// <summary>
+/// This is a trigger on a basket. The entering collider must carry a Rigidbody.
+/// </summary>
+public class BasketHandler : MonoBehaviour
+{
+    PT_GameManager refGS;
+    bool flgSingleEnter;
+    bool flgSingleStay;
+    int nAttempt;
+
+    [SerializeField]float mfCatching;
+
+    [SerializeField] Color myColor;
+
+    // Use this for initialization
+    void Start ()
+    {
+        refGS = PT_GameManager.Instance;
+        nAttempt = 0;
+        flgSingleEnter = false;
+        flgSingleStay = false;
+
+        GetComponent<Renderer>().material.color = myColor;
+    }
+
+    private void OnTriggerEnter(Collider colon)
+    {
+        // Only the first entry counts until OnTriggerExit re-arms the flag.
+        if (flgSingleEnter)
+        {
+            return;
+        }
+
+        if (refGS == null)
+        {
+            refGS = PT_GameManager.Instance;
+        }
+
+        flgSingleEnter = true;
+        flgSingleStay = false;
+        nAttempt++;
+
+        float _chance = Random.Range(0f, 1f);
+        // With _chance at 1, the slowing branch runs whenever mfCatching is at most 1.
+        _chance = 1f;
+        if (_chance >= mfCatching)
+        {
+            // Speed drops to 1%, so 5 m/s becomes 0.05 m/s.
+            colon.gameObject.GetComponent<Rigidbody>().velocity *= 0.01f;
+        }
+        else
+        {
+            colon.gameObject.GetComponent<Rigidbody>().velocity = 1.05f * colon.gameObject.GetComponent<Rigidbody>().velocity;
+        }
+
+    }
+
+    void OnTriggerStay(Collider colon)
+    {
+        if (flgSingleStay)
+        {
+            return;
+        }
+
+        // A fruit at rest is counted once per stay.
+        if (colon.gameObject.GetComponent<Rigidbody>().velocity.magnitude < 0.01f)
+        {
+            flgSingleStay = true;
+            nAttempt++;
+        }
+    }
+
+    void OnTriggerExit(Collider colon)
+    {
+        flgSingleEnter = false;
+        flgSingleStay = false;
+    }
+}

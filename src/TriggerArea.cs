@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class TriggerArea : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    /// <summary>
+    /// Reacts only to a collider whose object is named exactly "Box", which must also carry
+    /// cdkCanHandler.
+    /// </summary>
+    void OnTriggerEnter(Collider colon)
+    {
+        if (colon.name == "Box")
+        {
+            colon.GetComponent<cdkCanHandler>().Update();
+        }
+
+    }
+}
