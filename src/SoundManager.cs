@@ -252,7 +252,7 @@ public class SoundManager : MonoBehaviour
     /// Index picks a variant only for some effects, and an Index outside the listed cases plays
     /// nothing for those effects.
     /// </summary>
-    public void PlaySFX(enSFX sfx,int Index)
+    public void PlaySFX(enSFX sfx,int Index = 0)
 	{
 	    if(!soundFX)
 	        return;

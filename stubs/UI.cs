@@ -1,0 +1,71 @@
+// Engine stand-in: the UI and event system parts the screens use, as plain values. The host delivers the
+// pointer events through the handler interfaces.
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable { }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+
+    public class Scrollbar : Selectable
+    {
+        float mValue;
+
+        public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+    }
+
+    public class LayoutElement : Behaviour
+    {
+        public float preferredWidth = -1f;
+        public float preferredHeight = -1f;
+    }
+
+    public class GraphicRaycaster : Behaviour { }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+        public int pixelDragThreshold = 10;
+    }
+
+    public class PointerEventData
+    {
+        public Vector2 position;
+        public Vector2 delta;
+
+        public PointerEventData(EventSystem eventSystem) { }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+}
