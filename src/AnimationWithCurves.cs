@@ -82,6 +82,14 @@ public class AnimationWithCurves : MonoBehaviour
         mIsAnimating = false;
     }
 
+    /// <summary>
+    /// A hidden object stops where it is, as a screen that is closed mid-fade does.
+    /// </summary>
+    void OnDisable()
+    {
+        StopAnimating();
+    }
+
     void Update()
     {
         if (!mIsAnimating)

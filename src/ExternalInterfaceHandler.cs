@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Platform;
+using NativeServices;
 
 public enum eEXTERNAL_REQ_TYPE
 {

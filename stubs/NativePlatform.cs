@@ -5,7 +5,7 @@
 // calls SetPurchasesPaidForTests(true).
 using UnityEngine;
 
-namespace Platform
+namespace NativeServices
 {
     public static class NativePlatform
     {

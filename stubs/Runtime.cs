@@ -55,6 +55,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("[app] quit");
+            PlayerPrefs.Save();
             StandIn.Host.QuitRequested = true;
         }
     }

@@ -23,3 +23,20 @@ public class ScreenTests
         Assert.Empty(Host.Errors);
     }
 }
+
+public class MenuGUITestTests
+{
+    [Fact]
+    public void TheTestSplashScalesItsTitleAndOpensTheHub()
+    {
+        Play.ToHub();
+        UIManager.Instance.LoadScreen("MenuGUITest", Object.FindObjectOfType<CarnivalAreaGUI>());
+        Play.Do("wait 9");
+        Assert.True(Play.Get<Transform>("MenuGUITest/Canvas/SpriteAnim").localScale.x > 3.5f);
+        Assert.Equal(Vector3.one * 2, Play.Get<Transform>("MenuGUITest/Canvas/Title").localScale);
+        Play.Do("wait 5");
+        Assert.Null(GameObject.Find("MenuGUITest"));
+        Assert.NotNull(GameObject.Find("CarnivalAreaGUI"));
+        Assert.Empty(StandIn.Host.Errors);
+    }
+}
