@@ -25,6 +25,19 @@ public static class Commands
         List<string> args = Split(line);
         if (args.Count == 0 || args[0].StartsWith("#"))
             return true;
+        try
+        {
+            return Execute(args);
+        }
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        {
+            Out.WriteLine(e is ArgumentException ? e.Message : "usage: see the README's command list");
+            return true;
+        }
+    }
+
+    static bool Execute(List<string> args)
+    {
         switch (args[0])
         {
             case "wait":

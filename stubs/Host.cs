@@ -68,7 +68,7 @@ namespace StandIn
         /// <summary>An object of the scene by name or path, active or not (the active one first).</summary>
         public static GameObject Find(string name)
         {
-            return GameObject.Find(name) ?? Objects().Where(g => g.name == name || PathOf(g).EndsWith("/" + name)).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+            return GameObject.Find(name) ?? Objects().Where(g => g.name == name || PathOf(g) == name || PathOf(g).EndsWith("/" + name)).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
         }
 
         public static string PathOf(GameObject go)

@@ -319,6 +319,14 @@ namespace UnityEngine
                     foreach (object item in list)
                         nl.Add(CopyValue(item, map));
                     return nl;
+                case Delegate d:
+                    Delegate rebound = null;
+                    foreach (Delegate one in d.GetInvocationList())
+                    {
+                        rebound = Delegate.Combine(rebound, one.Target is Object target && map.TryGetValue(target, out Object moved)
+                            ? Delegate.CreateDelegate(one.GetType(), moved, one.Method) : one);
+                    }
+                    return rebound;
                 case AnimationCurve curve:
                     return new AnimationCurve(curve.keys);
                 case string _:

@@ -33,9 +33,32 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
+        /// <summary>Copied with its scrollbar; listeners on copied objects move to the copies.</summary>
+        [System.Serializable]
+        public class ScrollEvent
+        {
+            System.Action<float> mListeners;
+
+            public void AddListener(System.Action<float> call) { mListeners += call; }
+            public void Invoke(float value) { mListeners?.Invoke(value); }
+        }
+
         float mValue;
 
-        public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+        /// <summary>Called with the new value whenever it changes, as the editor wires it.</summary>
+        public ScrollEvent onValueChanged = new ScrollEvent();
+
+        public float value
+        {
+            get { return mValue; }
+            set
+            {
+                float old = mValue;
+                mValue = Mathf.Clamp01(value);
+                if (mValue != old)
+                    onValueChanged.Invoke(mValue);
+            }
+        }
     }
 
     public class LayoutElement : Behaviour

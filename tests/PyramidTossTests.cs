@@ -1,0 +1,131 @@
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The can game from the hub: picking and throwing a ball, cans falling, turns, won and lost rounds
+/// and the explosive can.
+/// </summary>
+public class PyramidTossTests
+{
+    static Cdk_GameStateManager Game { get { return Cdk_GameStateManager.Instance; } }
+
+    static int Stars { get { return Object.FindObjectOfType<CommonGameGUI>().stars.Star; } }
+
+    static void ToRound()
+    {
+        Play.ToHub();
+        Play.Do("tap btnPyramidToss", "wait 4");
+    }
+
+    /// <summary>Picks a ball, throws it and lands it on the floor.</summary>
+    static void Throw(int ball)
+    {
+        Play.Do("tap \"Ball " + ball + "\"", "flick 512 384 512 600", "hit \"Ball " + ball + "\" Cdk_Plane", "wait 0.5");
+    }
+
+    static void Fall(int can, string by = "CdkTableBoard")
+    {
+        Play.Do("hit \"Box " + can + "/Trigger\" " + by);
+    }
+
+    [Fact]
+    public void ATappedBallIsThrownOnlyByAnUpwardFlick()
+    {
+        ToRound();
+        Play.Do("tap \"Ball 0\"");
+        GameObject ball = Commands.Find("Ball 0");
+        Assert.Same(ball, Play.Get<PC_FlickInputHandlers>("FlickInput").mGo_FlickObject);
+        Assert.Equal(Commands.Find("ThrowSpot").transform.position, ball.transform.position);
+
+        Play.Do("flick 512 384 512 200");
+        Assert.Equal(Vector3.zero, ball.GetComponent<Rigidbody>().velocity);
+        Play.Do("flick 512 384 512 600");
+        Assert.True(ball.GetComponent<Rigidbody>().velocity.z > 1);
+        Assert.Equal(eFlickObjState.thrown, Play.Get<PC_FlickInputHandlers>("FlickInput").ObjState);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void FiveCansDownWinTheRoundAndNextStandsThemAgain()
+    {
+        ToRound();
+        Play.Do("tap \"Ball 0\"", "flick 512 384 512 600");
+        Fall(1);
+        Fall(1, "TriggerCube");
+        Assert.True(Play.Get<cdkCanHandler>("Box 1").isFallen);
+        Assert.Equal(1, Stars);
+
+        // The ball lands, the standing cans report and the next turn begins.
+        Play.Do("hit \"Ball 0\" Cdk_Plane", "wait 0.5");
+        Assert.Equal(Cdk_eGameState.Resume, Game.getState());
+
+        for (int i = 2; i <= 5; i++)
+            Fall(i, "TriggerCube");
+        Play.Do("wait 1");
+        Assert.Equal(Cdk_eGameState.Gamewin, Game.getState());
+        Assert.Equal(5, Stars);
+        Assert.Equal(CanStates.ScorePop, Play.Get<cdkCanHandler>("Box 5").CanState);
+        Assert.NotEqual("Retry", Play.Get<Image>("RoundCompleteUI/Canvas/BtnNext").sprite?.name);
+
+        Play.Do("tap BtnNext", "wait 2");
+        Assert.Null(GameObject.Find("RoundCompleteUI"));
+        Assert.Equal(Cdk_eGameState.Resume, Game.getState());
+        Assert.Equal(0, Stars);
+        Assert.False(Play.Get<cdkCanHandler>("Box 1").isFallen);
+        Assert.Equal(CanStates.Placed, Play.Get<cdkCanHandler>("Box 5").CanState);
+        Assert.Equal(new Vector3(-1.5f, -3, 0), Commands.Find("Ball 0").transform.position);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ThreeBallsWithCansStandingLoseTheRound()
+    {
+        var log = Play.ToHub();
+        Play.Do("tap btnPyramidToss", "wait 4");
+        Throw(0);
+        Fall(2);
+        Throw(1);
+        Assert.Equal(Cdk_eGameState.Resume, Game.getState());
+        Assert.Null(GameObject.Find("RoundCompleteUI"));
+
+        Throw(2);
+        Assert.Equal(Cdk_eGameState.Gameover, Game.getState());
+        Assert.Equal(1, Stars);
+        Assert.Equal("Retry", Play.Get<Image>("RoundCompleteUI/Canvas/BtnNext").sprite.name);
+        Assert.Contains("plays TryAgain", log.ToString());
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AHitExplosiveCanPushesTheBoxesNearAndHoldsTheTurnWhileTheyMove()
+    {
+        ToRound();
+        cdkCanHandler can = Play.Get<cdkCanHandler>("Box 3");
+        can.IsExposive = true;
+        Play.Do("tap \"Ball 0\"", "flick 512 384 512 600", "hit \"Ball 0\" \"Box 3\"");
+        Assert.True(Game.FlgHitExplosiveCan);
+        Assert.Equal(CanStates.Exploded, can.CanState);
+        Assert.True(Play.Get<ParticleSystem>("Box 3/Explosion").IsAlive(false));
+        Assert.True(Play.Get<Rigidbody>("Box 1").velocity.x < -1);
+        Assert.True(Play.Get<Rigidbody>("Box 5").velocity.magnitude > 1);
+
+        // Moving cans do not report, so the landed ball does not end the turn until they settle.
+        Play.Do("hit \"Ball 0\" Cdk_Plane", "wait 0.5");
+        Assert.True(Game.FlgGiveAttendence);
+        for (int i = 1; i <= 4; i++)
+            Fall(i);
+        Play.Get<Rigidbody>("Box 5").velocity = Vector3.zero;
+        Play.Do("wait 0.1");
+        Assert.False(Game.FlgGiveAttendence);
+        Assert.Equal(Cdk_eGameState.Resume, Game.getState());
+        Assert.Equal(4, Stars);
+
+        // A plain can that is hit only sparkles.
+        Play.Do("tap \"Ball 1\"", "flick 512 384 512 600", "hit \"Ball 1\" \"Box 5\"");
+        Assert.True(Play.Get<ParticleSystem>("Box 5/FX").IsAlive(false));
+        Assert.False(Play.Get<ParticleSystem>("Box 5/Explosion").IsAlive(false));
+        Assert.Empty(Host.Errors);
+    }
+}

@@ -1,0 +1,122 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class SceneryTests
+{
+    const string Blast = "plays sfx48";
+
+    static int Count(StringWriter log, string text)
+    {
+        return Regex.Matches(log.ToString(), text).Count;
+    }
+
+    [Fact]
+    public void CannonAndConfettiIgnoreTapsWhileBusy()
+    {
+        var log = Play.ToHub();
+        Assert.False(Commands.Find("Fireworks").activeSelf);
+
+        Play.Do("tap _Cannon0", "wait 0.6");
+        Assert.True(Play.Get<Animation>("_Cannon0").isPlaying);
+        Assert.False(Play.Get<ParticleSystem>("_Cannon0/Blast").IsAlive());
+        Play.Do("tap _Cannon0", "wait 0.1");
+        Assert.True(Play.Get<ParticleSystem>("_Cannon0/Blast").IsAlive());
+        Play.Do("wait 1");
+        Assert.Equal(1, Count(log, Blast));
+        Play.Do("tap _Cannon0", "wait 1");
+        Assert.Equal(2, Count(log, Blast));
+
+        Play.Do("tap ConfettiCan");
+        Assert.True(Play.Get<Animator>("ConfettiCan").GetBool("FlgBurst"));
+        Play.Do("wait 0.1");
+        Assert.True(Play.Get<ParticleSystem>("ConfettiCan/Confetti").IsAlive());
+        Assert.False(Play.Get<Animator>("ConfettiCan").GetBool("FlgBurst"));
+        Play.Do("wait 2.5", "tap ConfettiCan");
+        Assert.Equal(3, Count(log, Blast));
+        Play.Do("wait 0.6", "tap ConfettiCan");
+        Assert.Equal(4, Count(log, Blast));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void PinwheelSpinsBySideAndSwipeAndChains()
+    {
+        Play.ToHub();
+        Transform wheel = Commands.Find("PinWheel").transform;
+        Play.Do("hold PinLeft 0", "wait 2.2");
+        AssertAngle(90, wheel);
+        Play.Do("hold PinRight 0", "wait 2.2");
+        AssertAngle(0, wheel);
+
+        // Left side swiped upwards turns the other way.
+        var press = new Vector3(800, 500, 0);
+        Host.SetMouse(press);
+        Play.Get<PinwheelSegment>("PinLeft").OnPointerDown(null);
+        Commands.Flick(press, press + Vector3.up * 60);
+        Play.Do("wait 2.2");
+        AssertAngle(270, wheel);
+
+        // A press during a spin starts a faster one from where the wheel is: done in 1.45 s, not 2.
+        Play.Do("hold PinLeft 0", "wait 0.5", "hold PinLeft 0");
+        float start = wheel.localEulerAngles.z;
+        Play.Do("wait 1.45");
+        AssertAngle(start + 90, wheel);
+        Assert.Empty(Host.Errors);
+    }
+
+    static void AssertAngle(float expected, Transform wheel)
+    {
+        Assert.True(Mathf.Abs(Mathf.Repeat(wheel.localEulerAngles.z - expected + 180, 360) - 180) < 0.5f, "angle " + wheel.localEulerAngles.z);
+    }
+
+    [Fact]
+    public void ButterflyFliesPathsOneToFiveThenWraps()
+    {
+        Play.ToHub();
+        ButterflyHandler fly = Play.Get<ButterflyHandler>("Butterfly");
+        for (int i = 0; i < 6; i++)
+        {
+            // The second tap comes mid-flight and is ignored.
+            Play.Do("tap Butterfly", "wait 0.5", "tap Butterfly", "wait 3");
+            Assert.Equal(ButterflyHandler.eMovementState.Stopped, fly._MovementState);
+            Assert.True(Vector3.Distance(Scenery.ButterflyEnds[i % 5], fly.transform.position) < 1e-4f, "path " + (i + 1));
+            Assert.Equal(0, Play.Get<Animator>("Butterfly").GetInteger("FlapMode"));
+        }
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void BalloonRefillTakesTheHigherSlotFirstWithTheFirstQueuedSprite()
+    {
+        Play.ToHub();
+        var row = Play.Get<BalloonRespawnControll>("Balloons");
+        foreach (int i in new[] { 1, 3 })
+        {
+            row.UpdateBallonInfo(i);
+            GameObject balloon = Commands.Find("Balloons/Balloon" + i);
+            balloon.transform.localScale = Vector3.zero;
+            balloon.SetActive(false);
+        }
+        row.UpdateBallonInfo(5);
+        row.AddToQueue(4);
+        row.AddToQueue(0);
+
+        row.OnBallonRecreation();
+        GameObject three = Commands.Find("Balloons/Balloon3");
+        Assert.True(three.activeSelf);
+        Assert.Equal(Vector3.one, three.transform.localScale);
+        Assert.Equal("balloon4", three.GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.False(Commands.Find("Balloons/Balloon1").activeSelf);
+
+        row.OnBallonRecreation();
+        Assert.True(Commands.Find("Balloons/Balloon1").activeSelf);
+        Assert.Equal("balloon0", Play.Get<UnityEngine.UI.Image>("Balloons/Balloon1").sprite.name);
+        // Nothing popped: a further call refills nothing and takes nothing from the empty queue.
+        row.OnBallonRecreation();
+        Assert.Equal("balloon2", Play.Get<UnityEngine.UI.Image>("Balloons/Balloon2").sprite.name);
+        Assert.Empty(Host.Errors);
+    }
+}
