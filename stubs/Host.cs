@@ -65,10 +65,11 @@ namespace StandIn
         /// <summary>Every object in the scene, active or not.</summary>
         public static IEnumerable<GameObject> Objects() { return Scene.AllObjects(); }
 
-        /// <summary>An object of the scene by name or path, active or not (the active one first).</summary>
+        /// <summary>An object of the scene by name or path, active or not: the active one first, then the newest.</summary>
         public static GameObject Find(string name)
         {
-            return GameObject.Find(name) ?? Objects().Where(g => g.name == name || PathOf(g) == name || PathOf(g).EndsWith("/" + name)).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+            return Objects().Reverse().Where(g => g.name == name || PathOf(g) == name || PathOf(g).EndsWith("/" + name))
+                .OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
         }
 
         public static string PathOf(GameObject go)
