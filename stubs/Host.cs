@@ -41,13 +41,6 @@ namespace StandIn
         /// <summary>One frame of dt seconds.</summary>
         public static void Step(float dt) { Scene.Step(dt); }
 
-        /// <summary>Frames of dt seconds until the given time has passed.</summary>
-        public static void Run(float seconds, float dt = 0.02f)
-        {
-            for (float end = Time.time + seconds - 1e-4f; Time.time < end && !QuitRequested;)
-                Step(dt);
-        }
-
         public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
 
         /// <summary>The mouse button goes down (or up) in the coming frame.</summary>

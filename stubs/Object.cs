@@ -214,8 +214,6 @@ namespace UnityEngine
                 Scene.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return mEnabled && m_GameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction { }
@@ -272,6 +270,5 @@ namespace UnityEngine
         }
         public void CancelInvoke() { m_Invokes.ForEach(i => i.Cancelled = true); }
         public void CancelInvoke(string methodName) { m_Invokes.ForEach(i => { if (i.Method == methodName) i.Cancelled = true; }); }
-        public bool IsInvoking(string methodName) { return m_Invokes.Any(i => !i.Cancelled && i.Method == methodName); }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         Force = 0,
         Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5,
     }
 
     public class Collider : Component
@@ -18,8 +16,6 @@ namespace UnityEngine
         public float radius = 0.5f;
         public bool isTrigger;
         public bool enabled = true;
-
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
     }
 
     public class Collider2D : Behaviour
@@ -41,8 +37,6 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Impulse: return force / mass;
-                case ForceMode.VelocityChange: return force;
-                case ForceMode.Acceleration: return force * Time.deltaTime;
                 default: return force * Time.deltaTime / mass;
             }
         }
@@ -74,7 +68,6 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 
         /// <summary>Made by the host: the other collider, the contact point and the speed between the two.</summary>
         public Collision(Collider other, Vector3 point, Vector3 relativeVelocity)
@@ -92,7 +85,6 @@ namespace UnityEngine
         public float distance;
 
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public static class Physics

@@ -16,10 +16,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
     }
 
     /// <summary>What the host set for the coming frame: the mouse and the keys pressed.</summary>
@@ -90,13 +87,10 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) { return sValues.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0) { return sValues.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return sValues.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return sValues.ContainsKey(key); }
         public static void SetInt(string key, int value) { sValues[key] = value; }
-        public static void SetFloat(string key, float value) { sValues[key] = value; }
         public static void SetString(string key, string value) { sValues[key] = value; }
-        public static void DeleteKey(string key) { sValues.Remove(key); }
 
         public static void Save()
         {

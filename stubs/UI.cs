@@ -19,10 +19,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : Behaviour { }
 
     public class Button : Selectable { }
 
