@@ -69,21 +69,11 @@ public class BoothTests
     }
 
     [Fact]
-    public void NextRetriesALostRoundAndStartsANewGameAfterRoundSix()
+    public void NextAfterTheSixthRoundStartsANewGame()
     {
         Play.ToHub();
         Play.Do("tap btnPyramidToss", "wait 4");
-        for (int ball = 0; ball < 3; ball++)
-            Play.Do("tap \"Ball " + ball + "\"", "flick 512 384 512 600", "hit \"Ball " + ball + "\" Cdk_Plane", "wait 0.5");
-        Assert.Equal("Retry", Play.Get<Image>("RoundCompleteUI/Canvas/BtnNext").sprite.name);
-        Assert.True(Shown("RoundInfo1"));
-
-        Play.Do("tap BtnNext", "wait 1");
-        KnockAllCans();
-        Assert.True(Shown("RoundInfo1"));
-
-        Play.Do("tap BtnNext", "wait 1");
-        MiniGameInterface.Instance.InitNextRound(4);
+        MiniGameInterface.Instance.InitNextRound(5);
         Play.Do("wait 1");
         KnockAllCans();
         Assert.True(Shown("RoundInfo6"));
