@@ -83,10 +83,7 @@ namespace UnityEngine
                 return null;
             try
             {
-                object result = m.Invoke(target, ps.Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator routine && (name == "Start" || name == "OnMouseDown") && target is MonoBehaviour mb)
-                    StartCoroutine(mb, routine, null);
-                return result;
+                return m.Invoke(target, ps.Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
@@ -139,8 +136,10 @@ namespace UnityEngine
             {
                 if (go.activeInHierarchy)
                 {
-                    if (g.activeInHierarchy)
-                        g.m_Components.ToArray().ForEach(Wake);
+                    if (!g.activeInHierarchy)
+                        continue;
+                    foreach (Component c in g.m_Components.ToArray())
+                        Wake(c);
                 }
                 else
                 {
@@ -490,15 +489,6 @@ namespace UnityEngine
                 }
             }
             Input.EndFrame();
-        }
-    }
-
-    internal static class EachExtension
-    {
-        internal static void ForEach<T>(this T[] items, Action<T> action)
-        {
-            foreach (T item in items)
-                action(item);
         }
     }
 }
