@@ -54,7 +54,7 @@ public static class Commands
                 Frame();
                 break;
             case "flick":
-                Flick(new Vector3(Number(args[1]), Number(args[2])), new Vector3(Number(args[3]), Number(args[4])));
+                Flick(new Vector3(Number(args[1]), Number(args[2])), new Vector3(Number(args[3]), Number(args[4])), args.Count > 5 ? Find(args[5]) : null);
                 break;
             case "hit":
                 Hit(Find(args[1]), Find(args[2]), false);
@@ -157,12 +157,20 @@ public static class Commands
         Frame();
     }
 
-    /// <summary>Mouse down at the first point, a few moves, up at the second.</summary>
-    public static void Flick(Vector3 from, Vector3 to)
+    /// <summary>
+    /// Mouse down at the first point, a few moves, up at the second. A UI object given gets
+    /// OnPointerDown at the start and OnPointerUp at the end, with the last move as the delta.
+    /// </summary>
+    public static void Flick(Vector3 from, Vector3 to, GameObject target = null)
     {
         const int moves = 4;
         Host.SetMouse(from);
         Host.MouseButton(true);
+        if (target != null)
+        {
+            foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>())
+                h.OnPointerDown(new PointerEventData(null) { position = from });
+        }
         Frame();
         for (int i = 1; i < moves; i++)
         {
@@ -171,6 +179,11 @@ public static class Commands
         }
         Host.SetMouse(to);
         Host.MouseButton(false);
+        if (target != null)
+        {
+            foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>())
+                h.OnPointerUp(new PointerEventData(null) { position = to, delta = (to - from) / moves });
+        }
         Frame();
     }
 

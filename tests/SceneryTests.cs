@@ -119,4 +119,18 @@ public class SceneryTests
         Assert.Equal("balloon2", Play.Get<UnityEngine.UI.Image>("Balloons/Balloon2").sprite.name);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void DragOverTheHubScrollsTheStripAndTheHills()
+    {
+        Play.ToHub();
+        var scrollbar = Play.Get<UnityEngine.UI.Scrollbar>("Scrollbar");
+        Assert.Equal(1, scrollbar.value);
+        Vector3 hills = Commands.Find("Hills").transform.localPosition;
+
+        Play.Do("flick 800 384 200 384 ScrollStrip", "wait 2");
+        Assert.True(scrollbar.value < 1, "value " + scrollbar.value);
+        Assert.True(Commands.Find("Hills").transform.localPosition.x < hills.x);
+        Assert.Empty(Host.Errors);
+    }
 }
