@@ -118,6 +118,8 @@ public class Cdk_GameStateManager : MiniGameInterface
         mFlickHandler.Reset();
         // Arrangecan puts the state back to Resume once every can stands again.
         StartCoroutine(refCurrentLevel.Arrangecan());
+        // Arrangecan has cancelled the placement; it comes back after the same delay as in LevelHandler.Start.
+        refCurrentLevel.Invoke("EnableExplosionPlacement", 3.0f);
     }
 
     /// <summary>

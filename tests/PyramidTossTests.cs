@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,31 +103,40 @@ public class PyramidTossTests
     [Fact]
     public void AHitExplosiveCanPushesTheBoxesNearAndHoldsTheTurnWhileTheyMove()
     {
+        // Three seconds into the round a landed ball makes one standing can explosive.
         ToRound();
-        cdkCanHandler can = Play.Get<cdkCanHandler>("Box 3");
-        can.IsExposive = true;
-        Play.Do("tap \"Ball 0\"", "flick 512 384 512 600", "hit \"Ball 0\" \"Box 3\"");
+        Play.Do("wait 3");
+        Throw(0);
+        var cans = new List<cdkCanHandler>();
+        for (int i = 1; i <= 5; i++)
+            cans.Add(Play.Get<cdkCanHandler>("Box " + i));
+        cdkCanHandler can = Assert.Single(cans, c => c.IsExposive);
+        Assert.Equal("Explosive", can.GetComponent<Renderer>().sharedMaterial.name);
+        cans.Remove(can);
+
+        Play.Do("tap \"Ball 1\"", "flick 512 384 512 600", "hit \"Ball 1\" \"" + can.name + "\"");
         Assert.True(Game.FlgHitExplosiveCan);
         Assert.Equal(CanStates.Exploded, can.CanState);
-        Assert.True(Play.Get<ParticleSystem>("Box 3/Explosion").IsAlive(false));
-        Assert.True(Play.Get<Rigidbody>("Box 1").velocity.x < -1);
-        Assert.True(Play.Get<Rigidbody>("Box 5").velocity.magnitude > 1);
+        Assert.True(Play.Get<ParticleSystem>(can.name + "/Explosion").IsAlive(false));
+        foreach (cdkCanHandler near in cans)
+            Assert.True(Vector3.Dot(near.GetComponent<Rigidbody>().velocity, near.transform.position - can.transform.position) > 1, near.name);
 
         // Moving cans do not report, so the landed ball does not end the turn until they settle.
-        Play.Do("hit \"Ball 0\" Cdk_Plane", "wait 0.5");
+        Play.Do("hit \"Ball 1\" Cdk_Plane", "wait 0.5");
         Assert.True(Game.FlgGiveAttendence);
-        for (int i = 1; i <= 4; i++)
-            Fall(i);
-        Play.Get<Rigidbody>("Box 5").velocity = Vector3.zero;
+        cdkCanHandler last = cans[cans.Count - 1];
+        foreach (cdkCanHandler fallen in cans.FindAll(c => c != last).Append(can))
+            Play.Do("hit \"" + fallen.name + "/Trigger\" CdkTableBoard");
+        last.GetComponent<Rigidbody>().velocity = Vector3.zero;
         Play.Do("wait 0.1");
         Assert.False(Game.FlgGiveAttendence);
         Assert.Equal(Cdk_eGameState.Resume, Game.getState());
         Assert.Equal(4, Stars);
 
         // A plain can that is hit only sparkles.
-        Play.Do("tap \"Ball 1\"", "flick 512 384 512 600", "hit \"Ball 1\" \"Box 5\"");
-        Assert.True(Play.Get<ParticleSystem>("Box 5/FX").IsAlive(false));
-        Assert.False(Play.Get<ParticleSystem>("Box 5/Explosion").IsAlive(false));
+        Play.Do("tap \"Ball 2\"", "flick 512 384 512 600", "hit \"Ball 2\" \"" + last.name + "\"");
+        Assert.True(Play.Get<ParticleSystem>(last.name + "/FX").IsAlive(false));
+        Assert.False(Play.Get<ParticleSystem>(last.name + "/Explosion").IsAlive(false));
         Assert.Empty(Host.Errors);
     }
 }
