@@ -12,8 +12,8 @@ public static class Boot
     public static readonly string[] BgmClips = { "MenuMusic", "PyramidTossMusic", "BasketballMusic", "TubsofFunMusic" };
     public static readonly string[] VoiceClips = { "awesome", "excellent", "thatwassuper", "waytogo", "wow", "youdidit", "TryAgain" };
 
-    /// <summary>A fresh scene with the prefs from the file (or none), loaded and awake; the first frame opens MenuGUI.</summary>
-    public static void Start(string prefsFile = null, int seed = 1)
+    /// <summary>A fresh scene with the prefs from the file (or none), loaded and awake; the first frame opens the first screen.</summary>
+    public static void Start(string prefsFile = null, int seed = 1, string firstScreen = "MenuGUI")
     {
         Host.NewScene(seed, prefsFile);
 
@@ -31,7 +31,7 @@ public static class Boot
 
         GameObject ui = Make.Node((Transform)null, "UIManager");
         Make.Set(Make.Add<GenericScreenManager>(ui), "pfScreens", screens.ToArray());
-        Make.Set(Make.Add<UIManager>(ui), "mUIcamera", uiCamera);
+        Make.Set(Make.Set(Make.Add<UIManager>(ui), "mUIcamera", uiCamera), "mFirstScreen", firstScreen);
 
         foreach (GameObject root in new[] { camera, stuffieCamera, Sound(), Platform.Handler(), Stuffie.Manager(), Games.Manager(), ui })
             Host.Load(root);

@@ -34,6 +34,12 @@ public static class Commands
             Out.WriteLine(e is ArgumentException ? e.Message : "usage: see the README's command list");
             return true;
         }
+        catch (Exception e)
+        {
+            // A script's handler threw: the engine logs it and plays on.
+            Host.Report(e);
+            return !Host.QuitRequested;
+        }
     }
 
     static bool Execute(List<string> args)

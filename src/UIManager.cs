@@ -23,6 +23,12 @@ public class UIManager : MonoBehaviour
     [SerializeField]
     private Camera mUIcamera;
 
+    /// <summary>
+    /// The screen opened when the scene starts.
+    /// </summary>
+    [SerializeField]
+    private string mFirstScreen = "MenuGUI";
+
     private GenericScreenManager mScreenManager;
 
     /// <summary>
@@ -65,7 +71,7 @@ public class UIManager : MonoBehaviour
 
     void Start()
     {
-        LoadScreen("MenuGUI", null);
+        LoadScreen(mFirstScreen, null);
     }
 
     /// <summary>

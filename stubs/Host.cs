@@ -17,6 +17,9 @@ namespace StandIn
         /// <summary>What the scripts threw; each is also written to standard error.</summary>
         public static IReadOnlyList<Exception> Errors { get { return Scene.Errors; } }
 
+        /// <summary>Records what a script threw outside the frame, as the frame records its own.</summary>
+        public static void Report(Exception e) { Scene.Report(e); }
+
         /// <summary>A fresh scene: every object gone, time at 0, input clear, the random sequence seeded, prefs read from the file (or empty).</summary>
         public static void NewScene(int seed = 1, string prefsFile = null)
         {

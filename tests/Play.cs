@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using StandIn;
 using Xunit;
 
@@ -9,16 +10,17 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    /// <summary>A fresh boot scene; the prefs file holds the given JSON, or nothing.</summary>
-    public static StringWriter Start(string prefsJson = null)
+    public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "carnival-test.prefs.json");
+
+    /// <summary>A fresh boot scene from the start options; the prefs file holds the given JSON, or nothing.</summary>
+    public static StringWriter Start(string prefsJson = null, params string[] options)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "carnival-test.prefs.json");
-        File.Delete(prefs);
+        File.Delete(Prefs);
         if (prefsJson != null)
-            File.WriteAllText(prefs, prefsJson);
+            File.WriteAllText(Prefs, prefsJson);
         var log = new StringWriter();
         Host.Out = log;
-        Boot.Start(prefs);
+        Program.Start(options.Append("--prefs").Append(Prefs).ToArray());
         return log;
     }
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -22,6 +24,17 @@ public class ScreenTests
         Assert.True(Host.QuitRequested);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void AScriptErrorInACommandLeavesTheGameRunningAndQuitSavesThePrefs()
+    {
+        Play.ToHub();
+        // The basketball game is not part of this code, so its shop button throws.
+        Program.Run(new StringReader("tap btnBasketball\nwait 4\ntap BtnShop\ntap BtnExit\nwait 3\ntap BtnSound\nquit\nwait 1\n"));
+        Assert.IsType<NullReferenceException>(Assert.Single(Host.Errors));
+        Assert.True(Host.QuitRequested);
+        Assert.Contains("\"BGM\": 0", File.ReadAllText(Play.Prefs));
+    }
 }
 
 public class MenuGUITestTests
@@ -29,9 +42,9 @@ public class MenuGUITestTests
     [Fact]
     public void TheTestSplashScalesItsTitleAndOpensTheHub()
     {
-        Play.ToHub();
-        UIManager.Instance.LoadScreen("MenuGUITest", Object.FindObjectOfType<CarnivalAreaGUI>());
+        Play.Start(null, "--splash", "MenuGUITest");
         Play.Do("wait 9");
+        Assert.Null(GameObject.Find("MenuGUI"));
         Assert.True(Play.Get<Transform>("MenuGUITest/Canvas/SpriteAnim").localScale.x > 3.5f);
         Assert.Equal(Vector3.one * 2, Play.Get<Transform>("MenuGUITest/Canvas/Title").localScale);
         Play.Do("wait 5");
