@@ -43,8 +43,6 @@ public class BasketHandler : MonoBehaviour
         nAttempt++;
 
         float _chance = Random.Range(0f, 1f);
-        // With _chance at 1, the slowing branch runs whenever mfCatching is at most 1.
-        _chance = 1f;
         if (_chance >= mfCatching)
         {
             // Speed drops to 1%, so 5 m/s becomes 0.05 m/s.

@@ -40,9 +40,9 @@ public class CarnivalAreaGUI : BaseGUI
 	
 	void Awake()
 	{
-		// A missing BGM key reads as 0 here, while SoundManager treats a missing key as on, so on
-		// first launch the toggle can show off while the music plays.
-		int __isBgmON = PlayerPrefs.GetInt("BGM");
+		// A missing BGM key reads as 1, as SoundManager treats it, so on first launch the toggle
+		// shows on while the music plays.
+		int __isBgmON = PlayerPrefs.GetInt("BGM", 1);
 		if(__isBgmON == 1)
 			btnSound.GetComponent<Toggle>().isOn = true;
 		else
@@ -164,7 +164,7 @@ public class CarnivalAreaGUI : BaseGUI
 		if(argButton.name == "BtnShop")
 		{
 		    SoundManager.Instance.PlaySFX(enSFX.Treasurechest, 0);
-			if(!argButton.GetComponent<RectTransform>().localScale.Equals(Vector3.one * 0.7f))
+			if(argButton.GetComponent<RectTransform>().localScale.Equals(InitScale))
 			StartCoroutine(ScaleTreasurySmall(argButton.GetComponent<RectTransform>()));
 			return;
 		}

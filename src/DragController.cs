@@ -15,8 +15,8 @@ public class DragController : MonoBehaviour
     void Start()
     {
         // Integer maths: at 420 dpi this gives 8 times 420 divided by 210, which is 16, and
-        // doubling makes 32 pixels. When Screen.dpi reports 0 the threshold becomes 0.
-        dragTH = this.baseTH * (int)Screen.dpi / this.basePPI;
+        // doubling makes 32 pixels. When Screen.dpi reports 0, basePPI stands in for it.
+        dragTH = this.baseTH * (Screen.dpi > 0 ? (int)Screen.dpi : this.basePPI) / this.basePPI;
         EventSystem mEventSystem = GetComponent<EventSystem>();
         dragTH *= 2;
 

@@ -16,7 +16,7 @@ public class FlagAnimControll : MonoBehaviour {
    
     /// <summary>
     /// Shows each sprite for _DelayTime seconds, then starts itself again from index 0 to loop
-    /// forever. An empty array never shows anything and just restarts.
+    /// forever. An empty array never shows anything and ends.
     /// </summary>
     private IEnumerator StartChangingSprite() {
         while (_FlagSprit.Length > FlagIndex) {
@@ -24,7 +24,7 @@ public class FlagAnimControll : MonoBehaviour {
             FlagIndex++;
             yield return new WaitForSeconds(_DelayTime);
         }
-        if (FlagIndex.Equals(_FlagSprit.Length)) {
+        if (FlagIndex > 0 && FlagIndex.Equals(_FlagSprit.Length)) {
             FlagIndex = 0;
             StartCoroutine(StartChangingSprite());
         }

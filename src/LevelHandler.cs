@@ -132,9 +132,9 @@ public class LevelHandler : MonoBehaviour
         // Runs only after every can has been enabled and initialised.
         ResetCanAttendence();
         flgCheckTen =false;
-        StopCoroutine(CheckTen());
+        StopCoroutine("CheckTen");
         flgCheckTen =true;
-        StartCoroutine(CheckTen());
+        StartCoroutine("CheckTen");
         refGM.setState(Cdk_eGameState.Resume);
     }
     /// <summary>全ての缶を倒せばゲーム的には成功にしとくゾ</summary>

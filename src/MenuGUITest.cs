@@ -120,7 +120,7 @@ public class MenuGUITest : BaseGUI
             spriteIndex++;
             StartCoroutine(ChangeSprite());
 
-            if (spriteIndex > 40)
+            if (spriteIndex == 41)
             {
                 StartCoroutine(ScaleTargetImage(_SpriteAnimImage.rectTransform, 25f, 2.5f));
             }

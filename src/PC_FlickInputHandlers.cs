@@ -173,7 +173,7 @@ public class PC_FlickInputHandlers : MonoBehaviour {
 				
 				// Divides by the hold time, so a release in the same frame as the press would
 				// divide by zero.
-				mf_Force = (Vector3.Distance(mvStartWorldPos, mvEndTouchPos)) / (Time.time - mfTouchBeginSecond);
+				mf_Force = (Vector3.Distance(mvStartTouchPos, mvEndTouchPos)) / (Time.time - mfTouchBeginSecond);
 
 				ApplyForceToObject(mflickdir, mf_Force);
 			}

@@ -148,6 +148,7 @@ public class PinWheelHandler : MonoBehaviour, IPointerDownHandler {
     }
     private void StopRotation()
     {
+        wheelstate = states.idle;
         flgAnimate = false;
         StopAllCoroutines();
     }
@@ -192,7 +193,7 @@ public class PinWheelHandler : MonoBehaviour, IPointerDownHandler {
         mfValue = 0;
         flgAnimate = true;
 		//New Angles
-        Vector3 mTargetVector = myTransform.localEulerAngles;
+        Vector3 mTargetVector = Vector3.zero;
         if (pSpin == SpinType.Speed)
             mfValue = 0.6f;
         currentCurve = UpCurve;
@@ -208,7 +209,7 @@ public class PinWheelHandler : MonoBehaviour, IPointerDownHandler {
             myTransform.localEulerAngles = StartRot + mTargetVector;
             // Reaching the curve's last key time returns the pinwheel to idle so the next press
             // starts a fresh spin.
-            if (mfValue >= currentCurve.length)
+            if (mfValue >= currentCurve.keys[currentCurve.length - 1].time)
             {
                 wheelstate = states.idle;
                 flgAnimate = false;

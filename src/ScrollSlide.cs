@@ -90,7 +90,7 @@ public class ScrollSlide : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,I
     {
            if (flgScroll)
            {        
-                   rectTransform.localPosition = Vector3.MoveTowards(rectTransform.localPosition, posFinal, Sensitivity * ScrollSpeed * Time.deltaTime);
+                   rectTransform.localPosition = Vector3.MoveTowards(rectTransform.localPosition, posFinal, Sensitivity * Mathf.Abs(ScrollSpeed) * Time.deltaTime);
                 // Scrollbar value moves by Sensitivity per second in the direction of
                 // ScrollSpeed's sign and is clamped to 0 to 1.
                 scrollvalue += CustomFunctions.getSign(ScrollSpeed) *Sensitivity* Time.deltaTime;
@@ -119,10 +119,10 @@ public class ScrollSlide : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,I
 
         if(postemp.x <= Xbounds.min)
         { postemp.x = Xbounds.min; flgScroll = false; }
-         // When the first auto scroll ends, the repeating check is cancelled and auto mode is
-         // switched off permanently.
+         // In auto mode the first check cancels the repeating check and switches auto mode off
+         // permanently; the pending AutoScroll still runs.
          if(!flgScroll&&OnlyAutoScroll)
-        {CancelInvoke(); OnlyAutoScroll = false; flgScroll = false;}
+        {CancelInvoke("CheckStop"); OnlyAutoScroll = false; flgScroll = false;}
     }
 
     public void OnPointerUp(PointerEventData eventData)

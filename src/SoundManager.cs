@@ -266,9 +266,6 @@ public class SoundManager : MonoBehaviour
                     case 1: PoolSFX(clipSFX[45]); break;
                     case 2: PoolSFX(clipSFX[46]); break;
                 }
-                // This runs after the inner switch, so clipSFX[44] plays for every Index and plays
-                // a second time when Index is 0.
-                PoolSFX(clipSFX[44]);
                 break;
             case enSFX.Canfetty:
                 PoolSFX(clipSFX[48]);
@@ -486,12 +483,12 @@ public class SoundManager : MonoBehaviour
 	{
 		float mVolume = 0.24f;
 		asBGM.volume = 0;
+	    asBGM.Play();
 		while(asBGM.volume < mVolume)
 		{
             	yield return new WaitForSeconds(0.1f);
 				asBGM.volume += 0.01f;;
 		}
-	    asBGM.Play();
 	}
 	
 	/// <summary>

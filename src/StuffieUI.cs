@@ -71,7 +71,7 @@ public class StuffieUI : BaseGUI
         StuffieAnimControll.StuffieRunning = true;
         PointerOnImage = true;
         OnClickButton(pObject);
-        StartCoroutine(PlaySfxRandomly());
+        StartCoroutine("PlaySfxRandomly");
     }
 
     IEnumerator PlaySfxRandomly()
@@ -97,7 +97,7 @@ public class StuffieUI : BaseGUI
         if (!PointerOnImage)
             return;
         PointerOnImage = false;
-        StopCoroutine(PlaySfxRandomly());
+        StopCoroutine("PlaySfxRandomly");
         OnClickButton(pObject);
         StuffieAnimControll.StuffieRunning = false;
         GetComponentInChildren<StuffieAnimControll>().StuffieUICallBack();
@@ -195,7 +195,7 @@ public class StuffieUI : BaseGUI
 
             strTime = jndata["CDK"][i]["TS"].Value;
             if (!DateTime.TryParse(strTime, out stuffieTime))
-                stuffieTime = DateTime.Now; 
+                stuffieTime = DateTime.UtcNow; 
 
             // A toy collected after the last visit gets the glow sprite plus a StuffieItem
             // component.
@@ -238,7 +238,7 @@ public class StuffieUI : BaseGUI
 
             strTime = jndata["PT"][i]["TS"].Value;
             if (!DateTime.TryParse(strTime, out stuffieTime))
-                stuffieTime = DateTime.Now; 
+                stuffieTime = DateTime.UtcNow; 
 
             if ((stuffieTime - Lastopened).TotalSeconds > 0)
             {
@@ -280,7 +280,7 @@ public class StuffieUI : BaseGUI
 
             strTime = jndata["MH"][i]["TS"].Value;
             if (!DateTime.TryParse(strTime, out stuffieTime))
-                stuffieTime = DateTime.Now; 
+                stuffieTime = DateTime.UtcNow; 
 
             if ((stuffieTime - Lastopened).TotalSeconds > 0)
             {

@@ -30,10 +30,13 @@ public class BoothTests
         Assert.True(camera.x < 0 && camera.z > -10);
         Assert.NotNull(GameObject.Find("FadeIn(Clone)"));
 
-        Play.Do("wait 3");
+        // The game's music plays from the start of its fade in.
+        Play.Do("wait 1.5");
+        Assert.Contains("BGM plays PyramidTossMusic", log.ToString());
+        Assert.True(Play.Get<AudioSource>("SoundManager/BGM").volume < 0.24f);
+        Play.Do("wait 1.5");
         Assert.Equal(MinigameNames.PyramidToss, MiniGameManager.Instance.eCurrentGame);
         Assert.True(Shown("Curtain4") && Shown("Curtain5") && !Shown("Curtain0"));
-        Assert.Contains("BGM plays PyramidTossMusic", log.ToString());
         Assert.Equal(Cdk_eGameState.Resume, Cdk_GameStateManager.Instance.getState());
 
         Play.Do("tap BtnShop");

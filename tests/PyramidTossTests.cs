@@ -46,6 +46,11 @@ public class PyramidTossTests
         Play.Do("flick 512 384 512 600");
         Assert.True(ball.GetComponent<Rigidbody>().velocity.z > 1);
         Assert.Equal(eFlickObjState.thrown, Play.Get<PC_FlickInputHandlers>("FlickInput").ObjState);
+
+        // Thrown by the flick's speed, the same flick made further right throws just as hard.
+        Play.Get<PC_FlickInputHandlers>("FlickInput")._ControType = eFlickParameter.touchspeed;
+        Play.Do("tap \"Ball 1\"", "flick 500 384 500 450", "tap \"Ball 2\"", "flick 530 384 530 450");
+        Assert.Equal(Commands.Find("Ball 1").GetComponent<Rigidbody>().velocity, Commands.Find("Ball 2").GetComponent<Rigidbody>().velocity);
         Assert.Empty(Host.Errors);
     }
 

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SceneryTests
@@ -64,6 +66,50 @@ public class SceneryTests
         float start = wheel.localEulerAngles.z;
         Play.Do("wait 1.45");
         AssertAngle(start + 90, wheel);
+
+        // A press once a spin is over starts a slow one, whose sparks last 0.8 s, not 0.2: at 30
+        // frames a second, where the stop timer ends the spin first,
+        ParticleSystem sparks = Play.Get<ParticleSystem>("PinWheel/Sparks");
+        Play.Do("hold PinLeft 0");
+        for (int i = 0; i < 75; i++)
+            Host.Step(1f / 30);
+        Play.Do("hold PinLeft 0", "wait 0.5");
+        Assert.True(sparks.isPlaying);
+        // and with a curve whose last key, at 1.5, ends the spin first.
+        Play.Do("wait 2");
+        Make.Set(Play.Get<PinWheelHandler>("PinWheel"), "UpCurve", Make.Curve(0, 0, 1, 0.5f, 1.5f, 1.125f));
+        Make.Set(Play.Get<PinWheelHandler>("PinWheel"), "DownCurve", Make.Curve(0, 0, 1, -0.5f, 1.5f, -1.125f));
+        Play.Do("hold PinLeft 0", "wait 1.8", "hold PinLeft 0", "wait 0.5");
+        Assert.True(sparks.isPlaying);
+
+        // A tilted wheel keeps its tilt as it spins.
+        Play.Do("wait 2");
+        wheel.localEulerAngles = new Vector3(10, 20, 0);
+        Play.Do("hold PinLeft 0", "wait 2.2");
+        Assert.True(Vector3.Distance(new Vector3(10, 20, 0), new Vector3(wheel.localEulerAngles.x, wheel.localEulerAngles.y, 0)) < 0.1f, "angles " + wheel.localEulerAngles);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void FlagLoopsItsSpritesAndAFlagWithoutSpritesStops()
+    {
+        Play.ToHub();
+        Image flag = Play.Get<Image>("Flag");
+        var shown = new HashSet<string>();
+        for (int i = 0; i < 8; i++)
+        {
+            shown.Add(flag.sprite.name);
+            Play.Do("wait 0.1");
+        }
+        Assert.Equal(new HashSet<string> { "flag0", "flag1", "flag2" }, shown);
+
+        GameObject empty = Make.Node(flag.transform.parent, "EmptyFlag");
+        empty.SetActive(false);
+        Make.Add<Image>(empty);
+        Make.Add<FlagAnimControll>(empty)._FlagSprit = new Sprite[0];
+        empty.SetActive(true);
+        Play.Do("wait 1");
+        Assert.Null(empty.GetComponent<Image>().sprite);
         Assert.Empty(Host.Errors);
     }
 
@@ -127,10 +173,28 @@ public class SceneryTests
         var scrollbar = Play.Get<UnityEngine.UI.Scrollbar>("Scrollbar");
         Assert.Equal(1, scrollbar.value);
         Vector3 hills = Commands.Find("Hills").transform.localPosition;
+        Transform strip = Commands.Find("ScrollStrip").transform;
+        float x = strip.localPosition.x;
 
         Play.Do("flick 800 384 200 384 ScrollStrip", "wait 2");
         Assert.True(scrollbar.value < 1, "value " + scrollbar.value);
         Assert.True(Commands.Find("Hills").transform.localPosition.x < hills.x);
+        Assert.True(strip.localPosition.x < x, "strip " + strip.localPosition.x);
+
+        // A strip in auto mode starts at its left end and a second later glides to its right end.
+        GameObject auto = Make.Node(strip.parent, "AutoStrip");
+        auto.SetActive(false);
+        auto.GetComponent<RectTransform>().sizeDelta = new Vector2(2048, 768);
+        ScrollSlide slide = Make.Add<ScrollSlide>(auto);
+        slide.scrollbar = Make.Add<UnityEngine.UI.Scrollbar>(Make.Node(strip.parent, "AutoScrollbar"));
+        slide.ReferenceResolution = new Vector2(1024, 768);
+        Make.Set(Make.Set(slide, "canvas", strip.parent.gameObject), "OnlyAutoScroll", true);
+        auto.SetActive(true);
+        Play.Do("wait 0.5");
+        float left = auto.transform.localPosition.x;
+        Assert.True(left < 0);
+        Play.Do("wait 8");
+        Assert.Equal(-left, auto.transform.localPosition.x);
         Assert.Empty(Host.Errors);
     }
 }

@@ -43,7 +43,7 @@ public class MenuGUITestTests
     public void TheTestSplashScalesItsTitleAndOpensTheHub()
     {
         Play.Start(null, "--splash", "MenuGUITest");
-        Play.Do("wait 9");
+        Play.Do("wait 12.5");
         Assert.Null(GameObject.Find("MenuGUI"));
         Assert.True(Play.Get<Transform>("MenuGUITest/Canvas/SpriteAnim").localScale.x > 3.5f);
         Assert.Equal(Vector3.one * 2, Play.Get<Transform>("MenuGUITest/Canvas/Title").localScale);

@@ -37,7 +37,8 @@ public class StuffieTests
     public void ChestShowsTheRowsSizedByStarsAndClosesBackToTheHub()
     {
         var log = Play.ToHub(Prefs("Bear:2:-30 Lion:5:-20", "Duck:3:-10", "Owl:1:-5"));
-        Play.Do("tap BtnShop", "wait 1.5");
+        // A second tap while the chest grows opens nothing more.
+        Play.Do("tap BtnShop", "wait 0.5", "tap BtnShop", "wait 1");
         Assert.Equal(Vector3.one * 3, Commands.Find("BtnShop").transform.localScale);
         Assert.NotNull(GameObject.Find("FadeInOutEffect(Clone)"));
 

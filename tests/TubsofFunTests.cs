@@ -73,6 +73,18 @@ public class TubsofFunTests
         Assert.All(Fruits(), i => Assert.InRange(i, 9, 14));
         Assert.Equal(9f, Play.Get<PT_DiskRotation>("Disk").mfAngle);
         Assert.Equal(0, Stars);
+
+        // By the basket's catch chance a fruit coming in is slowed to 1% or sped up by 5%.
+        string entry = "\"Ball " + Fruits()[0] + "\" D_basket003/Cylinder";
+        Rigidbody body = Host.Find("Ball " + Fruits()[0]).GetComponent<Rigidbody>();
+        var speeds = new HashSet<float>();
+        for (int i = 0; i < 8; i++)
+        {
+            body.velocity = Vector3.forward * 5;
+            Play.Do("hit " + entry, "leave " + entry);
+            speeds.Add((float)System.Math.Round(body.velocity.z, 2));
+        }
+        Assert.Equal(new HashSet<float> { 0.05f, 5.25f }, speeds);
         Assert.Empty(Host.Errors);
     }
 
