@@ -165,8 +165,6 @@ public class PC_FlickInputHandlers : MonoBehaviour {
 			else if( _ControType == eFlickParameter.touchspeed)
 			{
 				//Velocity Calculation
-				Vector3 mvStartWorldPos = _FlickCamera.ScreenToWorldPoint(mvStartTouchPos);
-				
 				Vector3 mflickdir = -(mvStartTouchPos - mvEndTouchPos).normalized;
 				
 				mflickdir.z = 1;

@@ -77,8 +77,8 @@ public class SceneryTests
         Assert.True(sparks.isPlaying);
         // and with a curve whose last key, at 1.5, ends the spin first.
         Play.Do("wait 2");
-        Make.Set(Play.Get<PinWheelHandler>("PinWheel"), "UpCurve", Make.Curve(0, 0, 1, 0.5f, 1.5f, 1.125f));
-        Make.Set(Play.Get<PinWheelHandler>("PinWheel"), "DownCurve", Make.Curve(0, 0, 1, -0.5f, 1.5f, -1.125f));
+        PinWheelHandler handler = wheel.GetComponent<PinWheelHandler>();
+        Make.Set(Make.Set(handler, "UpCurve", Make.Curve(0, 0, 1, 0.5f, 1.5f, 1.125f)), "DownCurve", Make.Curve(0, 0, 1, -0.5f, 1.5f, -1.125f));
         Play.Do("hold PinLeft 0", "wait 1.8", "hold PinLeft 0", "wait 0.5");
         Assert.True(sparks.isPlaying);
 

@@ -75,8 +75,9 @@ public class TubsofFunTests
         Assert.Equal(0, Stars);
 
         // By the basket's catch chance a fruit coming in is slowed to 1% or sped up by 5%.
-        string entry = "\"Ball " + Fruits()[0] + "\" D_basket003/Cylinder";
-        Rigidbody body = Host.Find("Ball " + Fruits()[0]).GetComponent<Rigidbody>();
+        string ball = "Ball " + Fruits()[0];
+        string entry = "\"" + ball + "\" D_basket003/Cylinder";
+        Rigidbody body = Host.Find(ball).GetComponent<Rigidbody>();
         var speeds = new HashSet<float>();
         for (int i = 0; i < 8; i++)
         {
