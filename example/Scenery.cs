@@ -44,7 +44,7 @@ public static class Scenery
         Make.Set(wheel, "psOne", Make.Particles(wheel.gameObject, "Sparks"));
         foreach (bool left in new[] { true, false })
         {
-            PinwheelSegment segment = Put<PinwheelSegment>(wheel.gameObject, left ? "PinLeft" : "PinRight", left ? -0.3f : 0.3f, 0);
+            PinWheelSegment segment = Put<PinWheelSegment>(wheel.gameObject, left ? "PinLeft" : "PinRight", left ? -0.3f : 0.3f, 0);
             Make.Set(Make.Set(segment, "isLeft", left), "parent", wheel);
         }
 

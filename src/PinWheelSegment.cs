@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// Forwards a press to the handler with its fixed side, in place of the random side the handler
 /// would otherwise use.
 /// </summary>
-public class PinwheelSegment : MonoBehaviour , IPointerDownHandler {
+public class PinWheelSegment : MonoBehaviour , IPointerDownHandler {
 
 	[SerializeField]
     bool isLeft;

@@ -56,7 +56,7 @@ public class SceneryTests
         // Left side swiped upwards turns the other way.
         var press = new Vector3(800, 500, 0);
         Host.SetMouse(press);
-        Play.Get<PinwheelSegment>("PinLeft").OnPointerDown(null);
+        Play.Get<PinWheelSegment>("PinLeft").OnPointerDown(null);
         Commands.Flick(press, press + Vector3.up * 60);
         Play.Do("wait 2.2");
         AssertAngle(270, wheel);
