@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 public class CdkBallHandler : MonoBehaviour
@@ -9,8 +8,6 @@ public class CdkBallHandler : MonoBehaviour
     private bool flgOneTime = false;
     public Vector3 InitialPos;
 
-	private static Dictionary<string,int> cx;
-	
     void Awake()
     {
         // Captured before physics moves the ball; Reset returns here.

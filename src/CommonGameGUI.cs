@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 
 public class CommonGameGUI : BaseGUI
@@ -10,12 +9,6 @@ public class CommonGameGUI : BaseGUI
 
     [SerializeField]
     private GameObject[] GoCurtain;
-
-    /// <summary>
-    /// Seconds before stars.StuffieRunning is cleared. Input is ignored while it is set, so buttons
-    /// are inert until then.
-    /// </summary>
-    static Dictionary<string, int> cr;
 
     void Awake()
     {
