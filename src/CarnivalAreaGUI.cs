@@ -42,11 +42,10 @@ public class CarnivalAreaGUI : BaseGUI
 	{
 		// A missing BGM key reads as 1, as SoundManager treats it, so on first launch the toggle
 		// shows on while the music plays.
-		int __isBgmON = PlayerPrefs.GetInt("BGM", 1);
-		if(__isBgmON == 1)
-			btnSound.GetComponent<Toggle>().isOn = true;
+		if(PlayerPrefs.GetInt("BGM", 1) == 1)
+			btnSound.isOn = true;
 		else
-			btnSound.GetComponent<Toggle>().isOn = false;
+			btnSound.isOn = false;
 	}
 	
 	void Start()
@@ -82,7 +81,7 @@ public class CarnivalAreaGUI : BaseGUI
 	
 	IEnumerator ScaleTreasurySmall(RectTransform Treasury)
 	{
-		mt_ParticlesObject = (Instantiate(FadeInStuffie) as GameObject).transform;
+		mt_ParticlesObject = Instantiate(FadeInStuffie).transform;
 		StartCoroutine(ScaleTreasury(Treasury));
 		// The Stuffie screen opens 2 seconds later, which leaves time for the scale-up and
 		// particles.

@@ -344,7 +344,7 @@ public class PC_FlickInputHandlers : MonoBehaviour {
                 mRB_FlickRigidbody = mGo_FlickObject.GetComponent<Rigidbody>();
             }
 			
-            Vector3 mCamPosition = (Vector3)_FlickCamera.transform.position - mT_FlickObj.position;
+            Vector3 mCamPosition = _FlickCamera.transform.position - mT_FlickObj.position;
 
             mCamPosition = mCamPosition.normalized;
 			

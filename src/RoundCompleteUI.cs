@@ -49,7 +49,7 @@ public class RoundCompleteUI : BaseGUI
         UpdateRoundInfo(mIRoundCount);
         if (isGameover)
         {
-            btnNext.GetComponent<Image>().sprite = spRetry;
+            btnNext.sprite = spRetry;
         }
     }
 
@@ -62,7 +62,7 @@ public class RoundCompleteUI : BaseGUI
     {
         yield return null;
         StartCoroutine(ScaleTreasury(Treasury));
-        mt_ParticlesObject = (Instantiate(FadeInoutStuffie as GameObject) as GameObject).transform;
+        mt_ParticlesObject = Instantiate(FadeInoutStuffie).transform;
         Invoke("Stuffie", 2.5f);
         SoundManager.Instance.PlaySFX(enSFX.Stuffie, 2);
     }

@@ -52,7 +52,6 @@ public class RoundManager : MonoBehaviour {
 
             // Every fruit starts hidden. Only LoadFruits shows them again.
             _g.SetActive(false);
-            _g = null;
         }
     }
 

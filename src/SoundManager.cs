@@ -152,12 +152,12 @@ public class SoundManager : MonoBehaviour
 		int tSFX = PlayerPrefs.GetInt("SFX",1);
 		int tVoice = PlayerPrefs.GetInt("Voice",1);
 		
-		soundState = (tSound == 1 ? true:false);
+		soundState = tSound == 1;
 		// Going through the SoundBGM setter starts or pauses the music as a side effect, so every
 		// call here can restart ClipBgm[0].
-		SoundBGM = (tBGM == 1 ? true:false);
-		SoundFX = (tSFX == 1 ? true:false);
-		SoundVoice= (tVoice == 1 ? true:false);
+		SoundBGM = tBGM == 1;
+		SoundFX = tSFX == 1;
+		SoundVoice= tVoice == 1;
 	}
 	
 	/// <summary>
@@ -487,7 +487,7 @@ public class SoundManager : MonoBehaviour
 		while(asBGM.volume < mVolume)
 		{
             	yield return new WaitForSeconds(0.1f);
-				asBGM.volume += 0.01f;;
+				asBGM.volume += 0.01f;
 		}
 	}
 	

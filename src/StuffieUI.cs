@@ -190,7 +190,7 @@ public class StuffieUI : BaseGUI
 
         for (int i = jndata["CDK"].Count -1; i > -1; i--)
         {
-            GameObject goItem = Instantiate(RefButton) as GameObject;
+            GameObject goItem = Instantiate(RefButton);
             goItem.SetActive(true);                
 
             strTime = jndata["CDK"][i]["TS"].Value;
@@ -226,14 +226,13 @@ public class StuffieUI : BaseGUI
             CDKStuffieWidth = laYout.preferredWidth;
             CDKTotalWidth += CDKStuffieWidth;
             laYout.preferredHeight = 198;
-            goItem = null;
         }
 
         TOFTotalStuffies = jndata["PT"].Count;
 
         for (int i = jndata["PT"].Count - 1; i > -1; i--)
         {
-            GameObject goItem = Instantiate(RefButton) as GameObject;
+            GameObject goItem = Instantiate(RefButton);
             goItem.SetActive(true);
 
             strTime = jndata["PT"][i]["TS"].Value;
@@ -268,14 +267,13 @@ public class StuffieUI : BaseGUI
             TOFStuffieWidth = lauout.preferredWidth;
             TOFTotalWidth += TOFStuffieWidth;
             lauout.preferredHeight = 198;
-            goItem = null;
         }
 
         HSTotalStuffies = jndata["MH"].Count;
 
         for (int i = jndata["MH"].Count - 1; i > -1; i--)
         {
-            GameObject goItem = Instantiate(RefButton) as GameObject;
+            GameObject goItem = Instantiate(RefButton);
             goItem.SetActive(true);
 
             strTime = jndata["MH"][i]["TS"].Value;
@@ -308,7 +306,6 @@ public class StuffieUI : BaseGUI
             HSStuffieWidth = laYout.preferredWidth;
             HSTotalWidth += HSStuffieWidth;
             laYout.preferredHeight = 198;
-            goItem = null;
         }
         // The visit time is saved only after all three rows are built, so the next visit compares
         // against it.
