@@ -19,7 +19,7 @@ public class BalloonRespawnControll : MonoBehaviour
 	private List<Sprite> Ballons = new List<Sprite>();
 
 	[SerializeField]
-	private Queue<int> bllons = new Queue<int>();
+	private Queue<int> balloonQueue = new Queue<int>();
 
 	[SerializeField]
 	private bool[] isBallonAvilable;
@@ -63,11 +63,11 @@ public class BalloonRespawnControll : MonoBehaviour
 
 	public void AddToQueue(int index)
     {
-        bllons.Enqueue(index);
+        balloonQueue.Enqueue(index);
     }
 
     public  int GetBallonIndexToRecreate()
     {
-        return bllons.Dequeue();
+        return balloonQueue.Dequeue();
     }
 }

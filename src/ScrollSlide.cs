@@ -146,7 +146,7 @@ public class ScrollSlide : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,I
 
     float GetBounds(eAxis argAxis)
     {
-        float ReferenceReso = 0,CanvasReso = 0 ,ThisReoSca= 0;
+        float ReferenceReso = 0,CanvasReso = 0 ,ThisScaledWidth= 0;
         float distance = 0;
 
         CanvasReso= canvasRectTransform.rect.width ;
@@ -160,9 +160,9 @@ public class ScrollSlide : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,I
         }
 
         // Width is multiplied by the local x scale so that scaled content gives correct bounds.
-        ThisReoSca = (rectTransform.rect.width*rectTransform.localScale.x);
+        ThisScaledWidth = (rectTransform.rect.width*rectTransform.localScale.x);
 
-       distance = ((ThisReoSca / 2)- (CanvasReso / 2));
+       distance = ((ThisScaledWidth / 2)- (CanvasReso / 2));
         distance = Mathf.Abs(distance);
         return distance;
     }

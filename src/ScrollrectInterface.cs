@@ -8,18 +8,18 @@ public class ScrollrectInterface : MonoBehaviour
     public UnityEngine.UI.Scrollbar scrollbar;
     [SerializeField]
     private Vector3 curVelocity, lasPos;
-    private RectTransform thisRtranform;
+    private RectTransform thisRectTransform;
     private Vector3 posZero;
     private Vector3 posOne;
 
     void Awake ()
     {
-        thisRtranform = GetComponent<RectTransform>();
+        thisRectTransform = GetComponent<RectTransform>();
     }
 
     void Start()
     {
-        lasPos = thisRtranform.position;
+        lasPos = thisRectTransform.position;
         posZero = Vector3.zero;
         posOne = Vector3.zero;
         StartCoroutine(ScrollUpdate());
@@ -33,9 +33,9 @@ public class ScrollrectInterface : MonoBehaviour
 
             // One fifth of the per-frame movement plus the current scrollbar value becomes the
             // candidate new value.
-            curVelocity = (thisRtranform.position - lasPos) / (5.0f);
+            curVelocity = (thisRectTransform.position - lasPos) / (5.0f);
             curVelocity.x += (scrollbar.value) ;
-            lasPos = thisRtranform.position;
+            lasPos = thisRectTransform.position;
             
           
 
@@ -53,7 +53,7 @@ public class ScrollrectInterface : MonoBehaviour
                    
                     posZero = lasPos;
                 }
-                thisRtranform.position= posZero;
+                thisRectTransform.position= posZero;
             }
             else if(scrollbar.value >= .91f)
             {
@@ -62,7 +62,7 @@ public class ScrollrectInterface : MonoBehaviour
                     
                     posOne = lasPos;
                 }
-                thisRtranform.position = posOne;
+                thisRectTransform.position = posOne;
             }
         }
     }

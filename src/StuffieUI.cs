@@ -210,7 +210,7 @@ public class StuffieUI : BaseGUI
             StuffieAnimControll.StuffieOnScreen.Add(goItem.transform.FindChild("StuffieRef").gameObject);
 
             float pScale = StuffieManager.Instance.getSizefromStar(jndata["CDK"][i]["Size"].AsInt);
-            LayoutElement laYout = goItem.GetComponent<LayoutElement>();
+            LayoutElement layout = goItem.GetComponent<LayoutElement>();
 
             goItem.transform.SetParent(arrGameHeader[0]);
             goItem.transform.localScale = Vector3.one;
@@ -220,12 +220,12 @@ public class StuffieUI : BaseGUI
 
             RectTransform StuffieRefRect = goItem.transform.FindChild("StuffieRef").GetComponent<RectTransform>();
             // The image size is taken from the layout height before it is set to 198 below.
-            StuffieRefRect.sizeDelta = new Vector2(laYout.preferredHeight * pScale, laYout.preferredHeight * pScale);
+            StuffieRefRect.sizeDelta = new Vector2(layout.preferredHeight * pScale, layout.preferredHeight * pScale);
 
-            laYout.preferredWidth = 198;
-            CDKStuffieWidth = laYout.preferredWidth;
+            layout.preferredWidth = 198;
+            CDKStuffieWidth = layout.preferredWidth;
             CDKTotalWidth += CDKStuffieWidth;
-            laYout.preferredHeight = 198;
+            layout.preferredHeight = 198;
         }
 
         TOFTotalStuffies = jndata["PT"].Count;
@@ -250,7 +250,7 @@ public class StuffieUI : BaseGUI
             StuffieAnimControll.StuffieOnScreen.Add(goItem.transform.FindChild("StuffieRef").gameObject);
 
             float pScale = StuffieManager.Instance.getSizefromStar(jndata["PT"][i]["Size"].AsInt);
-            LayoutElement lauout = goItem.GetComponent<LayoutElement>();
+            LayoutElement layout = goItem.GetComponent<LayoutElement>();
 
             // The PT row goes under header 1 and MH under header 2, while the first loop puts CDK
             // under header 0.
@@ -261,12 +261,12 @@ public class StuffieUI : BaseGUI
             goItem.transform.localPosition = Pos;
 
             RectTransform StuffieRefRect = goItem.transform.FindChild("StuffieRef").GetComponent<RectTransform>();
-            StuffieRefRect.sizeDelta = new Vector2(lauout.preferredHeight * pScale, lauout.preferredHeight * pScale);
+            StuffieRefRect.sizeDelta = new Vector2(layout.preferredHeight * pScale, layout.preferredHeight * pScale);
 
-            lauout.preferredWidth = 198;
-            TOFStuffieWidth = lauout.preferredWidth;
+            layout.preferredWidth = 198;
+            TOFStuffieWidth = layout.preferredWidth;
             TOFTotalWidth += TOFStuffieWidth;
-            lauout.preferredHeight = 198;
+            layout.preferredHeight = 198;
         }
 
         HSTotalStuffies = jndata["MH"].Count;
@@ -291,7 +291,7 @@ public class StuffieUI : BaseGUI
             StuffieAnimControll.StuffieOnScreen.Add(goItem.transform.FindChild("StuffieRef").gameObject);
 
             float pScale = StuffieManager.Instance.getSizefromStar(jndata["MH"][i]["Size"].AsInt);
-            LayoutElement laYout = goItem.GetComponent<LayoutElement>();
+            LayoutElement layout = goItem.GetComponent<LayoutElement>();
 
             goItem.transform.SetParent(arrGameHeader[2]);
             goItem.transform.localScale = Vector3.one;
@@ -300,12 +300,12 @@ public class StuffieUI : BaseGUI
             goItem.transform.localPosition = Pos;
 
             RectTransform StuffieRefRect = goItem.transform.FindChild("StuffieRef").GetComponent<RectTransform>();
-            StuffieRefRect.sizeDelta = new Vector2(laYout.preferredHeight * pScale, laYout.preferredHeight * pScale);
+            StuffieRefRect.sizeDelta = new Vector2(layout.preferredHeight * pScale, layout.preferredHeight * pScale);
 
-            laYout.preferredWidth = 198;
-            HSStuffieWidth = laYout.preferredWidth;
+            layout.preferredWidth = 198;
+            HSStuffieWidth = layout.preferredWidth;
             HSTotalWidth += HSStuffieWidth;
-            laYout.preferredHeight = 198;
+            layout.preferredHeight = 198;
         }
         // The visit time is saved only after all three rows are built, so the next visit compares
         // against it.
