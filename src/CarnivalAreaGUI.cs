@@ -79,7 +79,7 @@ public class CarnivalAreaGUI : BaseGUI
 		}
 	}
 	
-	IEnumerator ScaleTreasurySmall(RectTransform Treasury)
+	IEnumerator OpenTreasury(RectTransform Treasury)
 	{
 		mt_ParticlesObject = Instantiate(FadeInStuffie).transform;
 		StartCoroutine(ScaleTreasury(Treasury));
@@ -164,7 +164,7 @@ public class CarnivalAreaGUI : BaseGUI
 		{
 		    SoundManager.Instance.PlaySFX(enSFX.Treasurechest, 0);
 			if(argButton.GetComponent<RectTransform>().localScale.Equals(InitScale))
-			StartCoroutine(ScaleTreasurySmall(argButton.GetComponent<RectTransform>()));
+			StartCoroutine(OpenTreasury(argButton.GetComponent<RectTransform>()));
 			return;
 		}
 		

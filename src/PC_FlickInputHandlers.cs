@@ -39,7 +39,7 @@ public class PC_FlickInputHandlers : MonoBehaviour {
 	//Object State - Idle, Thrown
 	private	eFlickObjState	mObjState;
 	
-	private float	TimeLimit;
+	private float	TouchDuration;
 	
 	private float	StartTime;
 	
@@ -183,7 +183,7 @@ public class PC_FlickInputHandlers : MonoBehaviour {
 		
 		EndTime = Time.time;
 		
-		TimeLimit = EndTime - StartTime;
+		TouchDuration = EndTime - StartTime;
 		if( mbTouchBegin)
 		{
 			if( mT_FlickObj == null)
@@ -208,7 +208,7 @@ public class PC_FlickInputHandlers : MonoBehaviour {
 				
 				// A drag ends on its own once it covers the upper distance bound or lasts over
 				// 0.15 seconds, so slow drags still throw.
-				if( dist >= _FlickDistBounds.y || TimeLimit > 0.150f)
+				if( dist >= _FlickDistBounds.y || TouchDuration > 0.150f)
 				{
 					//Terminate Force and Execute Flick Motion
 				TouchEndEvent( pFingerId, pTouchPos);

@@ -64,7 +64,7 @@ public class PT_DiskRotation : MonoBehaviour {
         miToggle = 0;
     }
 
-    int mfToggle;
+    int miToggleTime;
     public void SetRound(int pRound)
     {        
         // Stop resets the direction to 0, so a round outside 1-6 leaves the disk still and the
@@ -127,7 +127,7 @@ public class PT_DiskRotation : MonoBehaviour {
         // The direction is scaled by round. For example, round 3 gives -1 × 1.3 = -1.3.
         mfDirection = mfDirection*(1+pRound*0.1f);
 
-        mfToggle =  ToggleTime(pRound);
+        miToggleTime =  ToggleTime(pRound);
         // The old loop is stopped so that two loops never rotate the disk together.
         if (roUpdateRoutine != null)
         {
@@ -151,7 +151,7 @@ public class PT_DiskRotation : MonoBehaviour {
             // This runs once per frame. Scaling by Time.deltaTime keeps the speed per second.
             yield return new WaitForEndOfFrame();
             // The spin reverses every 10 s in round 5 and every 5 s in round 6.
-            if ((state == RotationState.Toggle) && (mfTime > mfToggle))
+            if ((state == RotationState.Toggle) && (mfTime > miToggleTime))
             {
                 mfTime = 0;
                 mfDirection = mfDirection * -1;

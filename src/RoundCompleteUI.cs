@@ -58,7 +58,7 @@ public class RoundCompleteUI : BaseGUI
         _RoundInfo[pIndex].SetActive(true);
     }
 
-    IEnumerator ScaleTreasurySmall(RectTransform Treasury)
+    IEnumerator OpenTreasury(RectTransform Treasury)
     {
         yield return null;
         StartCoroutine(ScaleTreasury(Treasury));
@@ -103,7 +103,7 @@ public class RoundCompleteUI : BaseGUI
                 SoundManager.Instance.PlaySFX(enSFX.Treasurechest);
                 if (!argButton.GetComponent<RectTransform>().localScale.Equals(Vector3.one * .7f))
                 {
-                    StartCoroutine(ScaleTreasurySmall(argButton.GetComponent<RectTransform>()));
+                    StartCoroutine(OpenTreasury(argButton.GetComponent<RectTransform>()));
                 }
                 break;
 

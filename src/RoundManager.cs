@@ -297,8 +297,8 @@ public class RoundManager : MonoBehaviour {
             {
                 // The effect spawns 0.3 below and 0.3 forward of the spot's local position and is
                 // removed after 1 s.
-                GameObject psHoopshotAppearing = Instantiate(psBallAppearance, arrSpots[k].transform.localPosition-Vector3.up*0.3f+Vector3.forward*0.3f, Quaternion.identity) as GameObject;          
-                Destroy(psHoopshotAppearing, 1.0f);
+                GameObject psBallAppearing = Instantiate(psBallAppearance, arrSpots[k].transform.localPosition-Vector3.up*0.3f+Vector3.forward*0.3f, Quaternion.identity) as GameObject;          
+                Destroy(psBallAppearing, 1.0f);
                 // Both start positions are set before EnableBall calls the Reset methods.
                 refBall[i].InitialPos = arrSpots[k].transform.localPosition;
                 refControl[i].initPos = arrSpots[k].transform.localPosition;

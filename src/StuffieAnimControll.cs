@@ -23,7 +23,7 @@ public class StuffieAnimControll : MonoBehaviour {
 
     private int mIRandom;
 
-    List<GameObject> StuffieData = new List<GameObject>();
+    List<GameObject> StuffieInView = new List<GameObject>();
 
 	void Start () 
     {
@@ -56,23 +56,23 @@ public class StuffieAnimControll : MonoBehaviour {
             {
                 if (StuffieOnScreen[i].transform.position.x < RightRefPos.transform.position.x)
                 {
-                    StuffieData.Add(StuffieOnScreen[i].gameObject);
+                    StuffieInView.Add(StuffieOnScreen[i].gameObject);
                 }               
             }
         }
-        if (StuffieData.Count < 1)
+        if (StuffieInView.Count < 1)
         {
             // If nothing is in view, this tries again in 2 seconds.
             Invoke("StuffieAnim", 2);
             return;
         }
-        mIRandom = Random.Range(0, StuffieData.Count);
+        mIRandom = Random.Range(0, StuffieInView.Count);
         StartAnimForStuffie(mIRandom);
     }
 
     private void StartAnimForStuffie(int pIndex)
     {
-        StuffieData[pIndex].GetComponent<AnimationWithCurves>().Animate();
+        StuffieInView[pIndex].GetComponent<AnimationWithCurves>().Animate();
         StartCoroutine(StopAnimForStuffie(pIndex));
     }
 
@@ -83,10 +83,10 @@ public class StuffieAnimControll : MonoBehaviour {
     IEnumerator StopAnimForStuffie(int pIndex)
     {
         yield return new WaitForSeconds(2.0f);
-        StuffieData[pIndex].GetComponent<AnimationWithCurves>().StopAnimating();
-        StuffieData[pIndex].transform.localRotation  = InitRotation;
+        StuffieInView[pIndex].GetComponent<AnimationWithCurves>().StopAnimating();
+        StuffieInView[pIndex].transform.localRotation  = InitRotation;
 
-        StuffieData.Clear();
+        StuffieInView.Clear();
         Invoke("StuffieAnim", 3);
     }
 
