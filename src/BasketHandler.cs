@@ -25,7 +25,7 @@ public class BasketHandler : MonoBehaviour
         GetComponent<Renderer>().material.color = myColor;
     }
 
-    private void OnTriggerEnter(Collider colon)
+    private void OnTriggerEnter(Collider other)
     {
         // Only the first entry counts until OnTriggerExit re-arms the flag.
         if (flgSingleEnter)
@@ -46,16 +46,16 @@ public class BasketHandler : MonoBehaviour
         if (_chance >= mfCatching)
         {
             // Speed drops to 1%, so 5 m/s becomes 0.05 m/s.
-            colon.gameObject.GetComponent<Rigidbody>().velocity *= 0.01f;
+            other.gameObject.GetComponent<Rigidbody>().velocity *= 0.01f;
         }
         else
         {
-            colon.gameObject.GetComponent<Rigidbody>().velocity = 1.05f * colon.gameObject.GetComponent<Rigidbody>().velocity;
+            other.gameObject.GetComponent<Rigidbody>().velocity = 1.05f * other.gameObject.GetComponent<Rigidbody>().velocity;
         }
 
     }
 
-    void OnTriggerStay(Collider colon)
+    void OnTriggerStay(Collider other)
     {
         if (flgSingleStay)
         {
@@ -63,14 +63,14 @@ public class BasketHandler : MonoBehaviour
         }
 
         // A fruit at rest is counted once per stay.
-        if (colon.gameObject.GetComponent<Rigidbody>().velocity.magnitude < 0.01f)
+        if (other.gameObject.GetComponent<Rigidbody>().velocity.magnitude < 0.01f)
         {
             flgSingleStay = true;
             nAttempt++;
         }
     }
 
-    void OnTriggerExit(Collider colon)
+    void OnTriggerExit(Collider other)
     {
         flgSingleEnter = false;
         flgSingleStay = false;

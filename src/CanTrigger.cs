@@ -25,11 +25,11 @@ public class CanTrigger : MonoBehaviour
     /// <summary>
     /// 何かが衝突したらトリガーされる
     /// </summary>
-    void OnTriggerEnter (Collider colon)
+    void OnTriggerEnter (Collider other)
     {
         // Only contact with the table board or the trigger cube counts as a fall. SetFallen runs
         // on every such entry, not only the first.
-        if(colon.name =="CdkTableBoard" || colon.name =="TriggerCube")
+        if(other.name =="CdkTableBoard" || other.name =="TriggerCube")
         {
             if(!flgOnce)
             {

@@ -71,18 +71,18 @@ public class PT_PaperBallScrpt : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter(Collider colon)
+    void OnTriggerEnter(Collider other)
     {
-        if (colon.name == "Cylinder")
+        if (other.name == "Cylinder")
         {
             flgInside = true;
         }
 
     }
 
-    void OnTriggerExit(Collider colon)
+    void OnTriggerExit(Collider other)
     {
-        if (colon.name == "Cylinder")
+        if (other.name == "Cylinder")
         {
             flgInside = false;
         }

@@ -10,11 +10,11 @@ public class TriggerArea : MonoBehaviour
     /// Reacts only to a collider whose object is named exactly "Box", which must also carry
     /// cdkCanHandler.
     /// </summary>
-    void OnTriggerEnter(Collider colon)
+    void OnTriggerEnter(Collider other)
     {
-        if (colon.name == "Box")
+        if (other.name == "Box")
         {
-            colon.GetComponent<cdkCanHandler>().Update();
+            other.GetComponent<cdkCanHandler>().Update();
         }
 
     }

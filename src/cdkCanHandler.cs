@@ -295,36 +295,36 @@ public class cdkCanHandler : MonoBehaviour
         flgtrigger = true;
     }
 
-    void OnCollisionEnter(Collision colon)
+    void OnCollisionEnter(Collision collision)
     {
-        if (colon.gameObject.name.Contains("Ball"))
+        if (collision.gameObject.name.Contains("Ball"))
         {
             SoundManager.Instance.PlaySFX(enSFX.BallHitsCan);
             if (isExposive)
             {
-                Explode(colon.contacts[0].point);
+                Explode(collision.contacts[0].point);
             }
             else
             {
                 PlayFX();
             }
         }
-        else if (colon.gameObject.name == "Cdk_Plane" && flgSound)
+        else if (collision.gameObject.name == "Cdk_Plane" && flgSound)
         {
             SoundManager.Instance.PlaySFX(enSFX.CanHitsFloor);
             flgSound = false;
         }
     }
 
-    void OnCollisionStay(Collision colon)
+    void OnCollisionStay(Collision collision)
     {
-        if (colon.gameObject.name == "Cdk_Plane")
+        if (collision.gameObject.name == "Cdk_Plane")
         {
             // Damps sliding on the floor by 10% per physics contact step so cans settle sooner.
             gameObject.GetComponent<Rigidbody>().velocity *= 0.9f;
         }
 
-        if (colon.gameObject.name == "Cdk_Plane" && flgSound)
+        if (collision.gameObject.name == "Cdk_Plane" && flgSound)
         {
             SoundManager.Instance.PlaySFX(enSFX.CanHitsFloor);
             flgSound = false;
