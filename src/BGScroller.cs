@@ -17,7 +17,7 @@ public class BGScroller : MonoBehaviour {
 	/// </summary>
 	public float tileSizeZ;
 	
-	// The start position of the scriptOn
+	// The start position of the object
 	private Vector3 startPosition;
 	
 	void OnEnable()
